@@ -1,0 +1,81 @@
+using System;
+using System.Collections;
+
+using DevLib;
+using EvtaDex.FileIO;
+using EvtaDex.Utilities;
+
+namespace EvtaDex.DeviceInterface
+{
+    /// <summary>
+    /// Loads every device definition file at construction and indexes the definitions by device
+    /// code.
+    /// </summary>
+    public class DeviceFactory
+    {
+        readonly Hashtable supportedDevices = new Hashtable();
+        readonly Hashtable supportedDeviceFileNames = new Hashtable();
+
+        public DeviceFactory()
+        {
+            detectSupportedDevicesFromBinaryFile();
+        }
+
+        private void detectSupportedDevicesFromBinaryFile()
+        {
+            FileReader fileReader = new FileReader();
+
+            // This is null when the device folder is missing, and the foreach then throws
+            // NullReferenceException out of the constructor.
+            string[] deviceFileNames = fileReader.GetDeviceFileNames();
+
+            foreach ( string supportedDeviceFileName in deviceFileNames )
+            {
+                try
+                {
+                    Device device = (Device) IOHelper.DeSerializeFromFile(supportedDeviceFileName);
+
+                    if ( device != null )
+                    {
+                        AddSupportedDevice(supportedDeviceFileName, device);
+                    }
+                }
+
+                catch ( Exception hata )
+                {
+                    Console.WriteLine(hata.ToString());
+                    // The first file that fails to load stops the loading of every remaining file.
+                    break;
+                }
+            }
+        }
+
+        private void AddSupportedDevice(
+            string fileName, Device device)
+        {
+            // Hashtable.Add throws on a duplicate code, so two files defining the same code end
+            // loading through the catch above.
+            supportedDevices.Add(
+                device.Code, device);
+
+            supportedDeviceFileNames.Add(
+                device.Code, fileName);
+        }
+
+        /// <summary>
+        /// Returns a clone so that callers can change the device without altering the shared
+        /// definition. An unknown code makes the cast yield null, and Clone then throws.
+        /// </summary>
+        public Device GetCreatedDevice(int deviceCode)
+        {
+            Device device = ((Device) supportedDevices[deviceCode]).Clone();
+
+            return device;
+        }
+
+        public Hashtable SupportedDevices
+        {
+            get { return supportedDevices; }
+        }
+    }
+}

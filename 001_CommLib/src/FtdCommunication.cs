@@ -3,7 +3,6 @@ using System.Linq;
 using FTD2XX_NET;
 using CommLib.Settings;
 using CommLib.Errors;
-using CommLib.Utilities;
 
 namespace CommLib
 {

@@ -2,7 +2,6 @@ using System;
 using System.IO.Ports;
 using CommLib.Settings;
 using CommLib.Messages;
-using CommLib.Utilities;
 using CommLib.Errors;
 using System.Linq;
 using System.Threading;

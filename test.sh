@@ -4,7 +4,10 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 bash build.sh
-runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
-export EVTADEX_SIM_DEVICES="COM3:1:19:9600:E;COM3:2:21:9600:E;COM4:1:20:19200:N;COM4:7:99:19200:N"
+# The runner is copied beside the tests, so that Application.StartupPath, where the program looks
+# for its language folders, is the tests' folder.
+tests=tests/EvtaDex.Tests/bin/Debug/net48
+cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* "$tests/"
+export EVTADEX_SIM_DEVICES="COM3:1:19:9600:E;COM3:2:30:9600:E;COM4:1:20:19200:N;COM4:7:99:19200:N"
 xvfb-run -a env LD_PRELOAD="$PWD/stubs/kernel32/bin/libkernel32.so" \
-    mono "$runner" tests/EvtaDex.Tests/bin/Debug/net48/EvtaDex.Tests.dll -parallel none "$@"
+    mono "$tests/xunit.console.exe" "$tests/EvtaDex.Tests.dll" -parallel none "$@"

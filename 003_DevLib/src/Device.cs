@@ -56,8 +56,8 @@ namespace DevLib
 
         /// <summary>
         /// Copies information, registers and coils with fresh objects. The copy has a new empty
-        /// DeviceStructure and empty all-tables, no constant parameters and no serial settings; the
-        /// picture and specification list are shared with the original.
+        /// DeviceStructure and empty all-tables, the same constant parameters and no serial
+        /// settings; the picture and specification list are shared with the original.
         /// </summary>
         public Device Clone()
         {
@@ -88,9 +88,9 @@ namespace DevLib
             device.deviceInformation = deviceInformation;
             device.registerAddressTable = registerAddressTable;
             device.coilAddressTable = coilAddressTable;
-            // After this, AddConstParameter and GetConstParameter on the copy throw because the
-            // table is null.
-            device.constParameterList = null;
+            // The copy gets its own table of the same constant parameters, which describe the
+            // model rather than one unit.
+            device.constParameterList = (Hashtable)constParameterList.Clone();
             device.maxRegisterAddress = this.maxRegisterAddress;
             device.Picture = picture;
 

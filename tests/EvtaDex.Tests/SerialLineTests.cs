@@ -9,7 +9,7 @@ namespace EvtaDex.Tests
 {
     /// <summary>
     /// ModbusSerialBase as DeviceFinder uses it, against the simulated devices that test.sh lists
-    /// for the kernel32 stand-in: COM3 addresses 1 (model 19) and 2 (model 21) at 9600 even parity.
+    /// for the kernel32 stand-in: COM3 addresses 1 (model 19) and 2 (model 30) at 9600 even parity.
     /// </summary>
     public class SerialLineTests
     {
@@ -42,7 +42,7 @@ namespace EvtaDex.Tests
             WithMaster(Settings(), master =>
             {
                 Assert.Equal(19, master.ReadDeviceModel(1));
-                Assert.Equal(21, master.ReadDeviceModel(2));
+                Assert.Equal(30, master.ReadDeviceModel(2));
             });
         }
 

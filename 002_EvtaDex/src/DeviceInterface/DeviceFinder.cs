@@ -5,6 +5,7 @@ using CommLib;
 using CommLib.Settings;
 using DevLib;
 using EvtaDex.Localization;
+using ModbusRTU = CommLib.ModbusSerialBase;
 
 namespace EvtaDex.DeviceInterface
 {
@@ -99,8 +100,8 @@ namespace EvtaDex.DeviceInterface
         }
 
         /// <summary>
-        /// Clears the shared definitions table held by the factory, so SearchForSingleDevice then
-        /// names every unit Unknown.
+        /// Sets the search back to the first port, baud, parity and address; the definitions
+        /// table is kept, so later searches still name the units.
         /// </summary>
         public void ResetFinder()
         {
@@ -109,7 +110,6 @@ namespace EvtaDex.DeviceInterface
             lastParityIndex = 0;
             lastPortIndex = 0;
             searchFinished = false;
-            supportedDevices.Clear();
         }
 
         public PreloadInterface Owner
@@ -120,10 +120,9 @@ namespace EvtaDex.DeviceInterface
 
         public Device findDevices()
         {
-            // Parities are left out of the total even though the loop runs through them, so
-            // progress can pass this total.
             int totalCasesToTry = comPorts.Length*
                                   baudRates.Length*
+                                  parities.Length*
                                   addresses.Length;
 
             owner.startProgressBar(totalCasesToTry);

@@ -145,7 +145,7 @@ namespace EvtaDex.DeviceInterface
 
 		/// <summary>
 		/// This writes into the current step, so it must run before showStepValues replaces it.
-		/// Owner must be a DCSMainForm.
+		/// Owner must be an EvtaDexInterface.
 		/// </summary>
 		private void registerYaz()
 		{
@@ -207,7 +207,7 @@ namespace EvtaDex.DeviceInterface
 			packet[0] = new WritePacket(device.Address, register, duration);
 			packet[1] = new WritePacket(device.Address, (ushort)(register + 1), setDegeri);
 			packet[2] = new WritePacket(device.Address, (ushort)(register + 2), cikislar);
-			((DCSMainForm)Owner).yazmaPaketiEkle(packet);
+			((EvtaDexInterface)Owner).yazmaPaketiEkle(packet);
 			profileProgram.Dirty = true;
 		}
 

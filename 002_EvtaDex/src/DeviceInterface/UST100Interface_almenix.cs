@@ -8,11 +8,7 @@ using EvtaDex.Localization;
 using System.IO;
 using EvtaDex.Settings;
 using EvtaDex.DeviceInterface.RegisterControls;
-using EvtaDex.Core.Handlers;
 using System.Diagnostics;
-using EvtaDex.Core;
-using EvtaDex.Settings.DataWriters;
-using PortRequest = EvtaDex.Core.Handlers.ChannelAccessHandler.PortRequest;
 
 namespace EvtaDex.DeviceInterface
 {

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Windows.Forms;
 
 using EvtaDex.Localization;
@@ -6,10 +7,10 @@ namespace EvtaDex.Utilities
 {
     public static class PathInformation
     {
-        public static readonly string LanguagePath = string.Format("{0}\\{1}", Application.StartupPath, SLocale.Cinfo);
-        public static readonly string DeviceDataFilePath = string.Format("{0}\\ordvc", LanguagePath);
+        public static readonly string LanguagePath = Path.Combine(Application.StartupPath, SLocale.Cinfo.ToString());
+        public static readonly string DeviceDataFilePath = Path.Combine(LanguagePath, "ordvc");
         public static readonly string DeviceDataFileExtension = ".oddf";
-        public static readonly string HelpFilePath = string.Format("{0}\\help\\dcs01.pdf",LanguagePath);
-        public static readonly string CompanyDataFilePath = string.Format("{0}\\cinf", LanguagePath);
+        public static readonly string HelpFilePath = Path.Combine(LanguagePath, "help", "dcs01.pdf");
+        public static readonly string CompanyDataFilePath = Path.Combine(LanguagePath, "cinf");
     }
 }

@@ -131,7 +131,9 @@ namespace EvtaDex.Tests
                     Ui.Click(Ui.Get<Button>(stepForm, "sonrakiRegisterButton"));
                     Ui.Click(Ui.Get<Button>(stepForm, "oncekiRegisterButton"));
                     Assert.Equal(12.5m, duration.Value);
+                    Assert.True(Ui.Get<CheckBox>(stepForm, "R4CheckBox").Checked);
 
+                    hld.Checked = true;
                     Ui.Click(Ui.Get<Button>(stepForm, "tamamButton"));
                 }
                 Step step = manager.ProgramList[1].StepList[2];
@@ -140,8 +142,8 @@ namespace EvtaDex.Tests
             });
 
             Assert.Equal(10030, expected[0].regAddress);
-            Assert.Equal(new short[] { 125, 305, 10 }, expected.Select(packet => packet.regValue));
-            Assert.Equal(new short[] { 125, 305, 10 }, Ui.Read(2, 10030, 3));
+            Assert.Equal(new short[] { -2, 305, 10 }, expected.Select(packet => packet.regValue));
+            Assert.Equal(new short[] { -2, 305, 10 }, Ui.Read(2, 10030, 3));
         }
 
         [Fact]

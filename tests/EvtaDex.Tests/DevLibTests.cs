@@ -47,13 +47,14 @@ namespace EvtaDex.Tests
         }
 
         [Fact]
-        public void CloneCopiesRegistersAndCoilsIndependently()
+        public void CloneCopiesRegistersAndCoilsIndependentlyAndKeepsTheConstants()
         {
             Device device = NewDevice();
             device.Address = 5;
             device.SetRegisterValue(10, 7);
             int fired = 0;
             device.GetRegisterByAddress(10).ValueChanged += (sender, e) => fired++;
+            device.AddConstParameter(new ConstParameter { Name = "StepCount", Value = 8 });
 
             Device copy = device.Clone();
             copy.SetRegisterValue(10, 8);
@@ -64,6 +65,7 @@ namespace EvtaDex.Tests
             Assert.Equal("Input", copy.GetRegisterByAddress(10).Name);
             Assert.False(device.GetCoilByAddress(3).Value);
             Assert.Equal(0, fired);
+            Assert.Equal(8, copy.GetConstParameter("StepCount").Value);
         }
 
         static RegisteredDevices NewRegistry(params string[] definitionNumbers)

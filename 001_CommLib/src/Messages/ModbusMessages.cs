@@ -26,6 +26,15 @@ namespace CommLib.Messages
             packet = frame.Concat(ProtocolDefinitions.CalculateCrc(frame)).ToArray();
         }
 
+        /// <summary>
+        /// A request whose data is two words, high byte first: an address and a count or value.
+        /// </summary>
+        protected ModbusRequest(byte deviceAddress, byte functionCode, UInt16 address, UInt16 word)
+            : this(deviceAddress, functionCode, GeneralFunctions.BitConversation.GetBytes(address)
+                  .Concat(GeneralFunctions.BitConversation.GetBytes(word)).ToArray())
+        {
+        }
+
         public byte DeviceAddress { get { return packet[0]; } }
         public byte FunctionCode { get { return packet[1]; } }
     }
@@ -83,8 +92,7 @@ namespace CommLib.Messages
     public class ReadCoilStatusRequest : ModbusRequest
     {
         public ReadCoilStatusRequest(byte deviceAddress, UInt16 startingAddress, UInt16 numOfBits)
-            : base(deviceAddress, ProtocolDefinitions.ReadCoilStatus,
-                  GeneralFunctions.BitConversation.GetBytes(startingAddress).Concat(GeneralFunctions.BitConversation.GetBytes(numOfBits)).ToArray())
+            : base(deviceAddress, ProtocolDefinitions.ReadCoilStatus, startingAddress, numOfBits)
         {
             NumberOfBits = numOfBits;
         }
@@ -126,8 +134,7 @@ namespace CommLib.Messages
     public class ReadHoldingRegistersRequest : ModbusRequest
     {
         public ReadHoldingRegistersRequest(byte deviceAddress, UInt16 startingAddress, UInt16 numOfRegisters)
-            : base(deviceAddress, ProtocolDefinitions.ReadHoldingRegisters,
-                  GeneralFunctions.BitConversation.GetBytes(startingAddress).Concat(GeneralFunctions.BitConversation.GetBytes(numOfRegisters)).ToArray())
+            : base(deviceAddress, ProtocolDefinitions.ReadHoldingRegisters, startingAddress, numOfRegisters)
         {
             NumberOfRegisters = numOfRegisters;
         }
@@ -162,8 +169,7 @@ namespace CommLib.Messages
     public class WriteSingleRegisterRequest : ModbusRequest
     {
         public WriteSingleRegisterRequest(byte deviceAddress, UInt16 outputAddress, Int16 outputValue)
-            : base(deviceAddress, ProtocolDefinitions.WriteSingleRegister,
-                  GeneralFunctions.BitConversation.GetBytes(outputAddress).Concat(GeneralFunctions.BitConversation.GetBytes(outputValue)).ToArray())
+            : base(deviceAddress, ProtocolDefinitions.WriteSingleRegister, outputAddress, (UInt16)outputValue)
         {
         }
     }

@@ -31,7 +31,6 @@ namespace EvtaDex.DeviceInterface
             this.progressBar = new ProgressBars.Basic.BasicProgressBar();
             this.deviceListView = new System.Windows.Forms.ListView();
             this.openButton = new System.Windows.Forms.Button();
-            this.languageLabel = new System.Windows.Forms.Label();
             this.turkeyFlagPictureBox = new System.Windows.Forms.PictureBox();
             this.ukFlagPictureBox = new System.Windows.Forms.PictureBox();
             this.bannerPictureBox = new System.Windows.Forms.PictureBox();
@@ -165,12 +164,6 @@ namespace EvtaDex.DeviceInterface
             this.openButton.Text = SLocale.GetString("Open");
             this.openButton.Click += new System.EventHandler(this.openDevice);
             // 
-            // languageLabel
-            // 
-            this.languageLabel.Location = new System.Drawing.Point(12, 371);
-            this.languageLabel.Name = "languageLabel";
-            this.languageLabel.Size = new System.Drawing.Size(460, 20);
-            // 
             // turkeyFlagPictureBox
             // 
             this.turkeyFlagPictureBox.Cursor = System.Windows.Forms.Cursors.Hand;
@@ -214,7 +207,6 @@ namespace EvtaDex.DeviceInterface
             this.Controls.Add(this.progressBar);
             this.Controls.Add(this.deviceListView);
             this.Controls.Add(this.openButton);
-            this.Controls.Add(this.languageLabel);
             this.Controls.Add(this.turkeyFlagPictureBox);
             this.Controls.Add(this.ukFlagPictureBox);
             this.Controls.Add(this.bannerPictureBox);
@@ -242,7 +234,6 @@ namespace EvtaDex.DeviceInterface
         private ProgressBars.Basic.BasicProgressBar progressBar;
         private System.Windows.Forms.ListView deviceListView;
         private System.Windows.Forms.Button openButton;
-        private System.Windows.Forms.Label languageLabel;
         private System.Windows.Forms.PictureBox turkeyFlagPictureBox;
         private System.Windows.Forms.PictureBox ukFlagPictureBox;
         private System.Windows.Forms.PictureBox bannerPictureBox;

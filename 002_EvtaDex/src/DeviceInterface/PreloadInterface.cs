@@ -86,12 +86,6 @@ namespace EvtaDex.DeviceInterface
                     addresses.Add((byte)address);
             string port = portComboBox.Text.Trim();
 
-            if (port.Length == 0 || bauds.Count == 0 || parities.Count == 0 || addresses.Count == 0)
-            {
-                MessageBox.Show(this, SLocale.GetString("SearchParameterError"), Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                return;
-            }
-
             deviceListView.Items.Clear();
             finder.ResetFinder();
             finder.AbortRequested = false;
@@ -202,7 +196,6 @@ namespace EvtaDex.DeviceInterface
         {
             Properties.Settings.Default.Language = language;
             Properties.Settings.Default.Save();
-            languageLabel.Text = SLocale.GetString("LanguageSaved");
         }
 
         private void turkeyFlagPictureBox_Click(object sender, EventArgs e)

@@ -79,6 +79,25 @@ namespace EvtaDex.Tests
         }
 
         [Fact]
+        public void HeaderClicksKeepEachValueBesideItsRegisterAndProgram()
+        {
+            Ui.Write(2, 1, 0);
+            Ui.Write(2, 10000, -2);
+            With(Create(), form =>
+            {
+                DataGridView programs = Ui.Get<DataGridView>(form, "programGrid");
+                Ui.Call(Grid(form), "OnColumnHeaderMouseClick", new DataGridViewCellMouseEventArgs(1, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
+                Ui.Call(programs, "OnColumnHeaderMouseClick", new DataGridViewCellMouseEventArgs(0, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
+                form.yazmaPaketiEkle(2, 1, 555);
+                string shown = 55.5m.ToString("F1");
+                Ui.WaitFor(() => Grid(form).Rows.Cast<DataGridViewRow>().Any(row => (string)row.Cells["Deger"].Value == shown));
+
+                Assert.Equal(shown, Cell(form, 1));
+                Assert.Equal(Enumerable.Range(1, 4).Select(number => SLocale.GetString("ProgramNum") + number), programs.Rows.Cast<DataGridViewRow>().Select(row => (string)row.HeaderCell.Value));
+            });
+        }
+
+        [Fact]
         public void SingleRegisterFormQueuesOnlyChangedValuesAndTheyReachTheDevice()
         {
             Ui.Write(2, 3, 0, 0, 0);

@@ -70,6 +70,9 @@ namespace EvtaDex.DeviceInterface
             this.registerGrid.Columns.Add("Isim", SLocale.GetString("RegName"));
             this.registerGrid.Columns.Add("Deger", SLocale.GetString("RegValue"));
             this.registerGrid.Columns.Add("Aciklama", SLocale.GetString("Explanation"));
+            // The rows stay in register order: a refresh writes each value by row index.
+            foreach (System.Windows.Forms.DataGridViewColumn column in this.registerGrid.Columns)
+                column.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.registerGrid.Columns[0].Width = 60;
             this.registerGrid.Columns[1].Width = 160;
             this.registerGrid.Columns[2].Width = 100;

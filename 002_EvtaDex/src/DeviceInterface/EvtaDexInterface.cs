@@ -132,8 +132,10 @@ namespace EvtaDex.DeviceInterface
         {
             programGrid.Columns.Clear();
             programGrid.Rows.Clear();
+            // The rows stay in program order: a row's index is its program number.
             for (int step = 0; step < manager.NumberofStepsPerProgram; step++)
-                programGrid.Columns.Add("Step" + step, SLocale.GetString("Step") + " " + (step + 1));
+                programGrid.Columns[programGrid.Columns.Add("Step" + step, SLocale.GetString("Step") + " " + (step + 1))]
+                    .SortMode = DataGridViewColumnSortMode.NotSortable;
             foreach (ProfileProgram program in manager.ProgramList)
             {
                 int row = programGrid.Rows.Add();

@@ -8,6 +8,6 @@ bash build.sh
 # for its language folders, is the tests' folder.
 tests=tests/EvtaDex.Tests/bin/Debug/net48
 cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* "$tests/"
-export EVTADEX_SIM_DEVICES="COM3:1:19:9600:E;COM3:2:30:9600:E;COM4:1:20:19200:N;COM4:7:99:19200:N"
+export EVTADEX_SIM_DEVICES="COM3:1:19:9600:E;COM3:2:30:9600:E;COM4:3:20:19200:N;COM4:7:99:19200:N"
 xvfb-run -a env LD_PRELOAD="$PWD/stubs/kernel32/bin/libkernel32.so" \
     mono "$tests/xunit.console.exe" "$tests/EvtaDex.Tests.dll" -parallel none "$@"

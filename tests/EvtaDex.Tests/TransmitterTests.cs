@@ -6,6 +6,8 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using CommLib;
+using CommLib.Settings;
 using EvtaDex.DeviceInterface;
 using EvtaDex.DeviceInterface.RegisterControls;
 using EvtaDex.DeviceInterface.UserFiles;
@@ -16,7 +18,8 @@ namespace EvtaDex.Tests
 {
     /// <summary>
     /// The transmitter form (UST100Interface) as PreloadInterface opens it, for the simulated
-    /// model 19 (one input, one output) at COM3 address 1.
+    /// model 19 (one input, one output) at COM3 address 1, or model 20 (two inputs, two outputs)
+    /// at COM4 address 3.
     /// </summary>
     public class TransmitterTests
     {
@@ -24,9 +27,9 @@ namespace EvtaDex.Tests
         /// Opens the form, waits for its first read, runs the test on it and closes it, which
         /// closes the port.
         /// </summary>
-        static void With(Action<UST100Interface> test)
+        static void With(Action<UST100Interface> test, Form opened = null)
         {
-            UST100Interface form = (UST100Interface)Ui.OpenDevice(19, 1);
+            UST100Interface form = (UST100Interface)(opened ?? Ui.OpenDevice(19, 1));
             try
             {
                 form.Show();
@@ -103,6 +106,33 @@ namespace EvtaDex.Tests
             });
             Assert.Equal(new short[] { 5, 160, 11860 }, Ui.Read(1, 10, 3));
             Assert.Equal(new short[] { 1 }, Ui.Read(1, 15, 1));
+        }
+
+        [Fact]
+        public void WritesGoToTheAddressTheTransmitterWasFoundAt()
+        {
+            SerialConnectionSettings line = Ui.Line("COM4", 19200, SerialCommunicationBase.Parity.None);
+            With(form =>
+            {
+                Control<RegisterComboBox>(form, 19).SelectedIndex = 4;
+                Ui.Click(Ui.Get<Button>(form, "writeConfigurationButton"));
+                WaitWritten(form);
+            }, Ui.OpenDevice(20, 3, line));
+            short[] inputType = null;
+            Ui.OnLine(master => inputType = master.ReadMultipleHoldingRegisters(3, 19, 1), line);
+            Assert.Equal(new short[] { 4 }, inputType);
+        }
+
+        [Fact]
+        public void FahrenheitOffsetReadsBackAsWritten()
+        {
+            Ui.Write(1, 10, 5);
+            Ui.Write(1, 15, 1, 0, 160);
+            With(form =>
+            {
+                RegisterNumericUpDown offset = Control<RegisterNumericUpDown>(form, 17);
+                Assert.Equal(new[] { 32m, -4m, 212m }, new[] { offset.Value, offset.Minimum, offset.Maximum });
+            });
         }
 
         [Fact]

@@ -155,6 +155,9 @@ namespace EvtaDex.DeviceInterface
                         maxValue = GeneralFunctions.CelciusToFahrenheit(sicaklikDizisi[inputTypeReg.SelectedIndex, 1]);
                         currenttLowValue = GeneralFunctions.CelciusToFahrenheit(sicaklikDizisi[inputTypeReg.SelectedIndex, 2]);
                         currentHighValue = GeneralFunctions.CelciusToFahrenheit(sicaklikDizisi[inputTypeReg.SelectedIndex, 3]);
+                        offsetReg.Minimum = -4m;
+                        offsetReg.Maximum = 212m;
+                        offsetReg.MulCoefficient = Convert.ToDecimal(0.2);
                     }
                     else
                     {
@@ -278,12 +281,12 @@ namespace EvtaDex.DeviceInterface
             {
                 RegisterComboBox registerCombo = (RegisterComboBox) control;
                 // A combo box sends its SelectedIndex as the register value.
-                this.oncelikliYazmaPaketKuyrugu.Enqueue(new WritePacket(0x01, (ushort) registerCombo.ConnectedRegister.Address, Convert.ToInt16(registerCombo.SelectedIndex)));
+                this.oncelikliYazmaPaketKuyrugu.Enqueue(new WritePacket(device.Address, (ushort) registerCombo.ConnectedRegister.Address, Convert.ToInt16(registerCombo.SelectedIndex)));
             }
             else if (control.GetType() == typeof(RegisterNumericUpDown))
             {
                 RegisterNumericUpDown control1 = (RegisterNumericUpDown) control;
-                this.oncelikliYazmaPaketKuyrugu.Enqueue(new WritePacket(0x01, (ushort) control1.ConnectedRegister.Address, control1.ReSendValue));
+                this.oncelikliYazmaPaketKuyrugu.Enqueue(new WritePacket(device.Address, (ushort) control1.ConnectedRegister.Address, control1.ReSendValue));
             }
             foreach (Control control1 in control.Controls)
             {
@@ -306,7 +309,7 @@ namespace EvtaDex.DeviceInterface
                 short value = Convert.ToInt16(degiskenDeger.Text);
 
                 this.oncelikliYazmaPaketKuyrugu.Enqueue(
-                    new WritePacket(0x01,
+                    new WritePacket(device.Address,
                         (ushort)address,
                         value
                         )

@@ -28,6 +28,7 @@ namespace CommLib
                 if (disposing)
                 {
                     commSettings = null;
+                    porr.Close();
                     porr = null;
                 }
                 disposed = true;
@@ -47,13 +48,13 @@ namespace CommLib
 
                 // Frame format is fixed at 8 data bits, even parity and 2 stop bits; only the baud
                 // rate comes from commSettings.
-                ftdOk &= porr.SetDataCharacteristics((byte)FTDI.FT_DATA_BITS.FT_BITS_8, (byte)FTDI.FT_STOP_BITS.FT_STOP_BITS_2, (byte)FTDI.FT_PARITY.FT_PARITY_EVEN);
-                ftdOk &= porr.SetBaudRate(commSettings.BaudRate);
+                ftdOk |= porr.SetDataCharacteristics((byte)FTDI.FT_DATA_BITS.FT_BITS_8, (byte)FTDI.FT_STOP_BITS.FT_STOP_BITS_2, (byte)FTDI.FT_PARITY.FT_PARITY_EVEN);
+                ftdOk |= porr.SetBaudRate(commSettings.BaudRate);
                 // Read timeout 400 ms and write timeout 150 ms, both in milliseconds.
-                ftdOk &= porr.SetTimeouts(400, 150);
+                ftdOk |= porr.SetTimeouts(400, 150);
                 // Latency timer of 64 ms; a short reply can sit in the adapter up to this long
                 // before it is passed on.
-                ftdOk &= porr.SetLatency(64);
+                ftdOk |= porr.SetLatency(64);
                 if (ftdOk != FTDI.FT_STATUS.FT_OK)
                     throw new SerialCommunicationException("Port Açma Hatası");
                 DateTime dt = DateTime.Now;

@@ -39,7 +39,7 @@ namespace CommLib
         }
         /// <summary>
         /// Failures are only logged, never rethrown, so callers must check PortOpen. sc is replaced
-        /// even when opening fails.
+        /// even when opening fails, and a port that fails to configure is closed again.
         /// </summary>
         public void OpenProtocol(SerialConnectionSettings scs)
         {
@@ -54,6 +54,8 @@ namespace CommLib
                 DateTime dt = DateTime.Now;
                 Console.WriteLine(dt);
                 Console.WriteLine(e.ToString());
+                if (sc.PortOpen)
+                    sc.Close();
             }
 }
 
@@ -195,7 +197,7 @@ namespace CommLib
 
         private void Dispose(bool disposing)
         {
-            if (disposing)
+            if (disposing && sc != null)
             {
                 sc.Dispose();
             }

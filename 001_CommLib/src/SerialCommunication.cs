@@ -33,12 +33,14 @@ namespace CommLib
             get { return true; }
         }
         /// <summary>
-        /// Does not release hPort; Close must be called first, as CloseProtocol does.
+        /// Closes hPort when it is still open.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
             if (!disposed)
             {
+                if (portOpen)
+                    Close();
                 if (disposing)
                 {
                     commSettings = null;
@@ -109,7 +111,7 @@ namespace CommLib
             }
 
             // Set before configuration, so if a later step throws, the handle stays open and
-            // PortOpen is true until Close is called.
+            // PortOpen is true until Close is called, as OpenProtocol does.
             portOpen = true;
             // Both sizes at 0 keep the driver's default queues.
             if (scs.RxQueue != 0 || scs.TxQueue != 0)
@@ -128,6 +130,8 @@ namespace CommLib
             dcb.Parity = (byte)scs.Parity;
             dcb.StopBits = (byte)scs.StopBit;
             dcb.init(scs.Parity == Parity.ODD || scs.Parity == Parity.EVEN, scs.TxFlowCTS, scs.TxFlowDSR, (int)scs.DTR, scs.RxGateDSR, !scs.TxWhenRxXoff, scs.TxFlowX, scs.RxFlowX, (int)scs.RTS);
+            dcb.XoffChar = (byte)scs.XoffChar;
+            dcb.XonChar = (byte)scs.XonChar;
             if (!NativeMethods.SetCommState(hPort, ref dcb))
                 throw new SerialCommunicationException("Yanlış kuyruk ayarı"); 
 
@@ -152,9 +156,6 @@ namespace CommLib
 
             if (!NativeMethods.GetCommTimeouts(hPort, out timeouts))
                 throw new SerialCommunicationException("Zaman aşımı alma hatası"); 
-
-            dcb.XoffChar = (byte)scs.XoffChar;
-            dcb.XonChar = (byte)scs.XonChar;
         }
         /// <summary>
         /// CancelIo and CloseHandle results are ignored, and portOpen is cleared either way.

@@ -16,7 +16,7 @@
  * low, CRC), read holding registers (0x03), write single register (0x06, echoed) and read coils
  * (0x01: coil n is bit n%16 of register n/16); other functions get exception 1 and a bad
  * quantity exception 3. Its 65536 registers start at 0 and keep what is written for the life of
- * the process.
+ * the process. SetCommState refuses a baud rate of 0.
  */
 #include <errno.h>
 #include <pthread.h>
@@ -32,6 +32,7 @@
 #define ERROR_FILE_NOT_FOUND 2
 #define ERROR_ACCESS_DENIED 5
 #define ERROR_INVALID_HANDLE 6
+#define ERROR_INVALID_PARAMETER 87
 #define PURGE_RXCLEAR 0x0008
 
 typedef struct {
@@ -244,7 +245,12 @@ int CloseHandle(void *h) { WITH_HANDLE(h, handle->used = 0); }
 int CancelIo(void *h) { WITH_HANDLE(h, ); }
 int SetupComm(void *h, uint32_t inQueue, uint32_t outQueue) { WITH_HANDLE(h, ); }
 int GetCommState(void *h, DCB *dcb) { WITH_HANDLE(h, *dcb = handle->dcb); }
-int SetCommState(void *h, const DCB *dcb) { WITH_HANDLE(h, handle->dcb = *dcb); }
+/* A baud rate of 0 cannot be set: refused with ERROR_INVALID_PARAMETER, as a driver does. */
+int SetCommState(void *h, const DCB *dcb)
+{
+    if (dcb->BaudRate == 0) { errno = ERROR_INVALID_PARAMETER; return 0; }
+    WITH_HANDLE(h, handle->dcb = *dcb);
+}
 int GetCommTimeouts(void *h, COMMTIMEOUTS *t) { WITH_HANDLE(h, *t = handle->timeouts); }
 int SetCommTimeouts(void *h, const COMMTIMEOUTS *t) { WITH_HANDLE(h, handle->timeouts = *t); }
 int ClearCommError(void *h, uint32_t *errors, void *stat) { WITH_HANDLE(h, if (errors) *errors = 0); }

@@ -120,6 +120,20 @@ namespace EvtaDex.Tests
         }
 
         [Fact]
+        public void PortIsReleasedWhenItsConfigurationFailsOrItsMasterIsDisposed()
+        {
+            ModbusSerialBase refused = new ModbusSerialBase();
+            refused.OpenProtocol(Settings(baud: 0));
+            Assert.False(refused.PortOpen);
+            WithMaster(Settings(), master => Assert.Equal(19, master.ReadDeviceModel(1)));
+
+            ModbusSerialBase disposed = new ModbusSerialBase();
+            disposed.OpenProtocol(Settings());
+            disposed.Dispose();
+            WithMaster(Settings(), master => Assert.Equal(19, master.ReadDeviceModel(1)));
+        }
+
+        [Fact]
         public void RepliesThatDoNotAnswerTheRequestAreRejected()
         {
             ReadHoldingRegistersRequest request = new ReadHoldingRegistersRequest(1, 10, 1);

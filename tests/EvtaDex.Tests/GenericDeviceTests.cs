@@ -176,6 +176,8 @@ namespace EvtaDex.Tests
             With(Create(), form =>
             {
                 Ui.Call(form, "saveSnapshot", file);
+                List<Form> failed = Ui.WithDialogs(() => Ui.Call(form, "saveSnapshot", Path.Combine(file + ".missing", "x.sbk")), dialog => dialog.Close());
+                Assert.Equal("MessageBoxForm", failed.Single().GetType().Name);
                 form.yazmaPaketiEkle(2, 4, 7);
                 form.yazmaPaketiEkle(2, 10000, 50);
                 Ui.WaitFor(() => Cell(form, 4) == "7");

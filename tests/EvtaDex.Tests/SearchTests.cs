@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -10,6 +12,7 @@ using DevLib;
 using EvtaDex.DeviceInterface;
 using EvtaDex.DeviceInterface.UserFiles;
 using EvtaDex.Localization;
+using EvtaDex.Utilities;
 using ProgressBars.Basic;
 using Xunit;
 
@@ -82,6 +85,46 @@ namespace EvtaDex.Tests
                 Assert.Equal(SLocale.GetString("Unknown"), found.Name);
                 Assert.Null(opened);
                 Assert.Equal(SLocale.GetString("UnknownDeviceError"), Ui.MessageText(dialogs.Single()));
+            }
+        }
+
+        static List<string> SearchNames()
+        {
+            using (PreloadInterface window = new PreloadInterface())
+            {
+                window.Show();
+                SetSearch(window, "COM3", "1-2", new[] { 2 }, new[] { 0 });
+                return Search(window).Select(device => device.Name).ToList();
+            }
+        }
+
+        [Fact]
+        public void DefinitionsThatFailToLoadLeaveTheOthersAndEveryUnitListed()
+        {
+            string folder = PathInformation.DeviceDataFilePath, moved = folder + ".moved";
+            Hashtable definitions = new DeviceFactory().SupportedDevices;
+            Dictionary<string, byte[]> original = Directory.GetFiles(folder).ToDictionary(file => file, File.ReadAllBytes);
+            Func<int, byte[]> definition = code => File.ReadAllBytes(Path.Combine(folder, code + ".oddf"));
+            byte[][] contents = { definition(19), definition(19), definition(20), definition(30) };
+            try
+            {
+                // A second file of the code that is read first, whatever the order of the files.
+                File.WriteAllBytes(Path.Combine(folder, "copy.oddf"), new byte[0]);
+                string[] files = Directory.GetFiles(folder);
+                for (int i = 0; i < files.Length; i++)
+                    File.WriteAllBytes(files[i], contents[i]);
+                Assert.Equal(new[] { ((Device)definitions[19]).Name, ((Device)definitions[30]).Name }, SearchNames());
+
+                Directory.Move(folder, moved);
+                Assert.Equal(new[] { SLocale.GetString("Unknown"), SLocale.GetString("Unknown") }, SearchNames());
+            }
+            finally
+            {
+                if (Directory.Exists(moved))
+                    Directory.Move(moved, folder);
+                File.Delete(Path.Combine(folder, "copy.oddf"));
+                foreach (KeyValuePair<string, byte[]> file in original)
+                    File.WriteAllBytes(file.Key, file.Value);
             }
         }
 

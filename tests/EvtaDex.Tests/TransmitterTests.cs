@@ -161,7 +161,7 @@ namespace EvtaDex.Tests
         [Fact]
         public void CalibrationOpensOnlyWhenConfirmedAndSavesTheChosenRegister()
         {
-            Ui.Write(1, 100, 41);
+            Ui.Write(1, 100, 41, 32735);
             With(form =>
             {
                 TabControl.TabPageCollection pages = Ui.Get<ExtendedTabControl>(form, "extendedTabControl1").TabPages;
@@ -190,6 +190,14 @@ namespace EvtaDex.Tests
                 Ui.Click(Ui.Get<Button>(form, "saveCalibrationButton"));
 
                 Ui.WaitFor(() => Control<RegisterTextBox>(form, 104).Text == "1234");
+
+                // A spin held near the top: the tenfold step at tick 29 stops at the maximum.
+                Ui.Click(buttons.Single(button => button.ConnectedRegisterUserControl.RegisterAddress == 101));
+                Ui.Call(form, "spinUpButton_MouseDown", null, null);
+                for (int tick = 0; tick < 30; tick++)
+                    Ui.Call(value, "internalTimer_Tick", null, EventArgs.Empty);
+                Ui.Call(form, "spinButton_MouseUp", null, null);
+                Assert.Equal(32767, value.Value);
             });
             Assert.Equal(new short[] { 42 }, Ui.Read(1, 100, 1));
             Assert.Equal(new short[] { 1234 }, Ui.Read(1, 104, 1));

@@ -25,9 +25,8 @@ namespace EvtaDex.DeviceInterface
         {
             FileReader fileReader = new FileReader();
 
-            // This is null when the device folder is missing, and the foreach then throws
-            // NullReferenceException out of the constructor.
-            string[] deviceFileNames = fileReader.GetDeviceFileNames();
+            // A missing device folder gives no files, so the table stays empty.
+            string[] deviceFileNames = fileReader.GetDeviceFileNames() ?? new string[0];
 
             foreach ( string supportedDeviceFileName in deviceFileNames )
             {
@@ -44,8 +43,8 @@ namespace EvtaDex.DeviceInterface
                 catch ( Exception hata )
                 {
                     Console.WriteLine(hata.ToString());
-                    // The first file that fails to load stops the loading of every remaining file.
-                    break;
+                    // A file that fails to load is skipped, and the remaining files still load.
+                    continue;
                 }
             }
         }
@@ -53,8 +52,8 @@ namespace EvtaDex.DeviceInterface
         private void AddSupportedDevice(
             string fileName, Device device)
         {
-            // Hashtable.Add throws on a duplicate code, so two files defining the same code end
-            // loading through the catch above.
+            // Hashtable.Add throws on a duplicate code, so of two files defining the same code the
+            // second is skipped through the catch above.
             supportedDevices.Add(
                 device.Code, device);
 

@@ -23,8 +23,8 @@ namespace EvtaDex.DeviceInterface
         
         private string[] comPorts;
         /// <summary>
-        /// The timeouts are derived from the baud index (3 - j) times 100, so at most four rates
-        /// keep the timeout positive.
+        /// The timeouts are derived from the baud index as (3 - j) times 100; SerialCommunication.Open
+        /// replaces them with its fixed timeouts.
         /// </summary>
         private uint[] baudRates;
         private int[] parities;

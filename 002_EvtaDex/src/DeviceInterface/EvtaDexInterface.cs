@@ -192,7 +192,14 @@ namespace EvtaDex.DeviceInterface
             SaveBlock block = new SaveBlock(manager, device.Code);
             foreach (int address in registerAddresses)
                 block.AddRegisterBlock(address, device.GetRegisterByAddress(address).Value);
-            IOHelper.SerializeToFile(fileName, block);
+            try
+            {
+                IOHelper.SerializeToFile(fileName, block);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         /// <summary>

@@ -194,7 +194,7 @@ namespace EvtaDex.DeviceInterface
 				cikislar +=8;
 			}
 
-			step.Duration = stepSure.Value;
+			step.Duration = duration;
 			step.SetValue = stepSetDegeri.Value;
 			// With DecimalPoint 1, 25.3 is sent as 253. The control limits keep the raw value
 			// within -1999..9999.

@@ -52,7 +52,9 @@ namespace EvtaDex.DeviceInterface
 
         private void initRegisterScreen()
         {
-            // Removes the previous register's editor when navigating.
+            // Disposes and removes the previous register's editor when navigating.
+            for (int i = this.panel1.Controls.Count - 1; i >= 0; i--)
+                this.panel1.Controls[i].Dispose();
             this.panel1.Controls.Clear();
 
             this.adres.Text = this.register.Address.ToString();

@@ -341,6 +341,8 @@ namespace EvtaDex.DeviceInterface
                     
                 pDoc.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(pDoc_PrintPage);
                 pDialog.ShowDialog();
+                pDialog.Dispose();
+                pDoc.Dispose();
         }
 
         /// <summary>
@@ -397,6 +399,7 @@ namespace EvtaDex.DeviceInterface
                                new System.Drawing.PointF(280, 100 + i * 20));
                 i++;
             }
+            fo.Dispose();
         }
 
         private void programHakkındaToolStripMenuItem_Click(object sender, EventArgs e)

@@ -240,8 +240,7 @@ namespace EvtaDex.DeviceInterface
         #endregion
 
         /// <summary>
-        /// The list is a field and is not cleared, so each call to GetAllDevices appends to the
-        /// entries from earlier calls.
+        /// Each call to GetAllDevices clears the list and fills it again.
         /// </summary>
         private readonly List<DeviceStructure> deviceList = new List<DeviceStructure>();
         public UsbConnector()
@@ -257,6 +256,7 @@ namespace EvtaDex.DeviceInterface
         {
             UInt32 numOfDevices = 0;
             FT_STATUS ftStatus;
+            deviceList.Clear();
             // With FT_LIST_NUMBER_ONLY, only the device count is written to the first argument, so
             // the second argument is passed as null. If this call fails, the list is returned
             // without new entries.
@@ -294,11 +294,11 @@ namespace EvtaDex.DeviceInterface
                         ft_program_data* ftDataPtr = &ftData;
                         Byte[] manufacturerBuffer = new byte[32];
                         Byte[] manufacturerIdBuffer = new byte[32];
-                        Byte[] descriptionBuffer = new byte[32];
+                        Byte[] descriptionBuffer = new byte[64];
                         Byte[] serialNumberBuffer = new byte[32];
                         // All four buffers have to be pinned at the same time because FT_EE_ReadEx
-                        // fills them in one call. They are 32 bytes each, and any string longer
-                        // than that would not fit.
+                        // fills them in one call. The description takes up to 64 bytes, the
+                        // others up to 32.
                         fixed (byte* i = manufacturerBuffer)
                         {
                             fixed (byte* l = manufacturerIdBuffer)

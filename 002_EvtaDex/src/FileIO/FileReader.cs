@@ -23,8 +23,7 @@ namespace EvtaDex.FileIO
         }
 
         /// <summary>
-        /// Names are only ever added to this list, so calling GetDeviceFileNames twice on one
-        /// reader returns each file twice.
+        /// Filled again on each call of GetDeviceFileNames.
         /// </summary>
         private readonly List<string> deviceFileNames = new List<string>();
 
@@ -35,6 +34,7 @@ namespace EvtaDex.FileIO
             if ( !Directory.Exists(dirPath) )
                 return false;
 
+            deviceFileNames.Clear();
             foreach ( string filePath in Directory.GetFiles(dirPath) )
             {
                 FileInfo fi = new FileInfo(filePath);

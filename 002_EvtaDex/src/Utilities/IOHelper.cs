@@ -9,14 +9,17 @@ namespace EvtaDex.Utilities
         {
             try
             {
-                Stream s1 = File.Open(@fileName, FileMode.Create);
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                bf1.Serialize(s1, settings);
-                s1.Close();
+                using (Stream s1 = File.Open(@fileName, FileMode.Create))
+                {
+                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    bf1.Serialize(s1, settings);
+                    s1.Close();
+                }
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
+                throw;
             }
         }
 
@@ -28,10 +31,12 @@ namespace EvtaDex.Utilities
             object objReadBack;
             try
             {
-                Stream s1 = File.Open(@fileName, FileMode.Open);
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                objReadBack = bf1.Deserialize(s1);
-                s1.Close();
+                using (Stream s1 = File.Open(@fileName, FileMode.Open))
+                {
+                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    objReadBack = bf1.Deserialize(s1);
+                    s1.Close();
+                }
             }
             catch (Exception ex)
             {

@@ -39,6 +39,7 @@ namespace EvtaDex.DeviceInterface.UserFiles
         protected override void OnLeave(EventArgs e)
         {
             initializeControl();
+            base.OnLeave(e);
         }
         private void initializeControl()
         {

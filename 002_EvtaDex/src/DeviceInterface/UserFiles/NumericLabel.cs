@@ -82,16 +82,16 @@ namespace EvtaDex.DeviceInterface.UserFiles
         }
         private void spinValue()
         {
+            // Ticks 29, 59 and 89 each multiply the step by ten: an inc of 1 becomes 10 near 3
+            // s, 100 near 6 s and 1000 near 9 s. StartSpin resets it.
+            if (numberOfTicks % 30 == 29 && numberOfTicks < 90)
+            {
+                increment *= 10;
+            }
             // The sums are computed as int, so the range test itself cannot wrap at the short
             // limits.
             if (value + increment <= maximum && value + increment >= minimum)
             {
-                // Ticks 29, 59 and 89 each multiply the step by ten: an inc of 1 becomes 10 near 3
-                // s, 100 near 6 s and 1000 near 9 s. StartSpin resets it.
-                if (numberOfTicks % 30 == 29 && numberOfTicks < 90)
-                {
-                    increment *= 10;
-                }
                 this.Value += increment;
             }
             else if (value > 0 && value != maximum)
@@ -125,6 +125,10 @@ namespace EvtaDex.DeviceInterface.UserFiles
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                internalTimer.Dispose();
             }
             base.Dispose(disposing);
         }

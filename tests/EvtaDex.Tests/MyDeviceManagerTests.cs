@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using MyDeviceManager;
 using ProgressBars.Basic;
@@ -105,6 +106,8 @@ namespace EvtaDex.Tests
             Assert.Equal("", CALBERIASensorData.getSensorTypePostfix(7));
             Assert.Same(CALBERIASensorData.table_PT100, CALBERIASensorData.getLookupTableForSensor(CALBERIASensorData.SENSOR_ID_pt_1000));
             Assert.Equal(new short[2], CALBERIASensorData.getLookupTableForSensor(CALBERIASensorData.SENSOR_ID_4_20mA));
+            short[] typeB = CALBERIASensorData.getLookupTableForSensor(CALBERIASensorData.SENSOR_ID_TC_B);
+            Assert.All(Enumerable.Range(1, typeB.Length - 1), i => Assert.True(typeB[i] > typeB[i - 1], "entry " + i));
             Assert.Equal(CALBERIASensorData.SENSOR_ID_NiFe_507, CALBERIASensorData.GetSensorIDFromString("NiFe-507.5"));
             Assert.Equal(0, CALBERIASensorData.GetSensorIDFromString("tc-k"));
         }
@@ -147,6 +150,13 @@ namespace EvtaDex.Tests
                 Assert.Equal(bar.ForeColor.ToArgb(), bitmap.GetPixel(50, 30).ToArgb());
 
                 bar.Orientation = Orientation.Horizontal;
+                bar.Minimum = 50;
+                bar.Value = 75;
+                graphics.Clear(Color.White);
+                bar.PaintOn(graphics);
+                Assert.Equal(bar.ForeColor.ToArgb(), bitmap.GetPixel(60, 30).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(140, 30).ToArgb());
+
                 bar.Maximum = 0;
                 bar.PaintOn(graphics);
                 Assert.True(bar.HasErrors);

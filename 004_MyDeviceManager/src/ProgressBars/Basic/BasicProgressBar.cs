@@ -385,11 +385,11 @@ namespace ProgressBars.Basic
                         }
                         else
                         {
-                            // Horizontal width scales by Maximum alone, with Minimum ignored. With
-                            // Width 200, Maximum 100 and value 25 the width is 50 px. A Maximum of
-                            // 0 makes the ratio infinite, so Convert.ToInt32 throws and the catch
-                            // below records it.
-                            int barWidth = Convert.ToInt32(((double)Width / (double)maximum) * currentValue);
+                            // Horizontal width scales by the span from Minimum to Maximum. With
+                            // Width 200, Minimum 0, Maximum 100 and value 25 the width is 50 px. A
+                            // Maximum equal to Minimum makes the ratio infinite, so Convert.ToInt32
+                            // throws and the catch below records it.
+                            int barWidth = Convert.ToInt32(((double)(currentValue - minimum) / (double)(maximum - minimum)) * Width);
 
                             pe.Graphics.FillRectangle(brush, 0, 0, barWidth, Height);
                         }

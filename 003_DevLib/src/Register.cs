@@ -182,6 +182,7 @@ namespace DevLib
                 catch (Exception e)
                 {
                     Console.WriteLine(e);
+                    throw;
                 }
 			}
 		}

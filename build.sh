@@ -7,8 +7,8 @@ cd "$(dirname "$0")"
 mkdir -p stubs/kernel32/bin
 gcc -shared -fPIC -O2 -Wall -o stubs/kernel32/bin/libkernel32.so stubs/kernel32/kernel32.c
 dotnet build EvtaDex.slnx -nologo -v q -clp:NoSummary
-for dir in 002_EvtaDex/bin/Debug/net48 tests/EvtaDex.Tests/bin/Debug/net48; do
-    mono 002_EvtaDex/definitions/bin/Debug/net48/MakeDeviceDefinitions.exe "$dir"
+for dir in EvtaDex/bin/Debug/net48 tests/EvtaDex.Tests/bin/Debug/net48; do
+    mono EvtaDex/definitions/bin/Debug/net48/MakeDeviceDefinitions.exe "$dir"
     for culture in tr-TR en-US; do
         mkdir -p "$dir/$culture/cinf"
         cp stubs/cinf/bin/Debug/net48/Cinf1.dll "$dir/$culture/cinf/ALMENIX.dll"

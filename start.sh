@@ -6,5 +6,5 @@ set -euo pipefail
 cd "$(dirname "$0")"
 bash build.sh
 export EVTADEX_SIM_DEVICES="${EVTADEX_SIM_DEVICES:-COM3:1:19:9600:E;COM3:2:30:9600:E}"
-run=(env LD_PRELOAD="$PWD/stubs/kernel32/bin/libkernel32.so" mono 002_EvtaDex/bin/Debug/net48/EvtaDex.exe)
+run=(env LD_PRELOAD="$PWD/stubs/kernel32/bin/libkernel32.so" mono EvtaDex/bin/Debug/net48/EvtaDex.exe)
 if [ -n "${DISPLAY:-}" ]; then "${run[@]}"; else xvfb-run -a "${run[@]}"; fi

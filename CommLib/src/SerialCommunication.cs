@@ -129,7 +129,7 @@ namespace CommLib
             dcb.ByteSize = (byte)scs.DataBit;
             dcb.Parity = (byte)scs.Parity;
             dcb.StopBits = (byte)scs.StopBit;
-            dcb.init(scs.Parity == Parity.ODD || scs.Parity == Parity.EVEN, scs.TxFlowCTS, scs.TxFlowDSR, (int)scs.DTR, scs.RxGateDSR, !scs.TxWhenRxXoff, scs.TxFlowX, scs.RxFlowX, (int)scs.RTS);
+            dcb.init(scs.Parity == Parity.Odd || scs.Parity == Parity.Even, scs.TxFlowCTS, scs.TxFlowDSR, scs.DTR, scs.RxGateDSR, !scs.TxWhenRxXoff, scs.TxFlowX, scs.RxFlowX, scs.RTS);
             dcb.XoffChar = (byte)scs.XoffChar;
             dcb.XonChar = (byte)scs.XonChar;
             if (!NativeMethods.SetCommState(hPort, ref dcb))

@@ -9,9 +9,7 @@ namespace CommLib
         {
             None = 0,
             Odd = 1,
-            Even = 2,
-            ODD = Odd,
-            EVEN = Even
+            Even = 2
         }
 
         public enum StopBit

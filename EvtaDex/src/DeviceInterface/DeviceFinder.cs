@@ -5,7 +5,6 @@ using CommLib;
 using CommLib.Settings;
 using DevLib;
 using EvtaDex.Localization;
-using ModbusRTU = CommLib.ModbusSerialBase;
 
 namespace EvtaDex.DeviceInterface
 {
@@ -16,7 +15,7 @@ namespace EvtaDex.DeviceInterface
     public class DeviceFinder
     {
         bool abortRequested;
-        ModbusRTU rtu;
+        ModbusSerialBase rtu;
         Hashtable supportedDevices;
 
         #region search parameter's arrays
@@ -164,7 +163,7 @@ namespace EvtaDex.DeviceInterface
                                 rtu.CloseProtocol();
                             }
 
-                            rtu = new ModbusRTU();
+                            rtu = new ModbusSerialBase();
 
                             settings.StopBit = GetStopBits(par);
 

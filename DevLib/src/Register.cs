@@ -216,8 +216,7 @@ namespace DevLib
 			clone.address = address;
 			clone.canRead = canRead;
 			clone.canWrite = canWrite;
-			DecimalValue dcmlVal = new DecimalValue(this.decimalValue.refRegisterAddress, this.decimalValue.value);
-			clone.decimalValue = dcmlVal;
+			clone.decimalValue = new DecimalValue(this.decimalValue.refRegisterAddress, this.decimalValue.value);
 			clone.description = description;
 			clone.englishDescription = englishDescription;
 			clone.factoryDefault = factoryDefault;

@@ -67,9 +67,7 @@ namespace EvtaDex.DeviceInterface
         /// </summary>
         public Device GetCreatedDevice(int deviceCode)
         {
-            Device device = ((Device) supportedDevices[deviceCode]).Clone();
-
-            return device;
+            return ((Device) supportedDevices[deviceCode]).Clone();
         }
 
         public Hashtable SupportedDevices

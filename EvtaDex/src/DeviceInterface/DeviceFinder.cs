@@ -136,18 +136,18 @@ namespace EvtaDex.DeviceInterface
 
             for ( int i = lastPortIndex; i < comPorts.Length; i++)
             {
-                string comPort = comPorts[(int) i];
+                string comPort = comPorts[i];
 
                 for ( int j = lastBaudIndex;
                       j < baudRates.Length; j++ )
                 {
-                    uint baud = baudRates[(int) j];
+                    uint baud = baudRates[j];
 
                     for ( int k = lastParityIndex;
                           k < parities.Length; k++ )
                     {
                         bool deviceFound = false;
-                        int par = parities[(int) k];
+                        int par = parities[k];
 
                         SerialConnectionSettings settings =
                             new SerialConnectionSettings

@@ -59,7 +59,7 @@ namespace EvtaDex.DeviceInterface
 			stepSure.Increment = (decimal)(1/Math.Pow(10, manager.DurationDecimalPoint));
 			stepSetDegeri.Minimum = (-1999)/(decimal)Math.Pow(10, manager.DecimalPoint);
 			stepSetDegeri.Maximum = (9999)/(decimal)Math.Pow(10, manager.DecimalPoint);
-			stepSetDegeri.DecimalPlaces = (int)manager.DecimalPoint;
+			stepSetDegeri.DecimalPlaces = manager.DecimalPoint;
 			stepSetDegeri.Increment = ((decimal)1/(decimal)Math.Pow(10, manager.DecimalPoint));
 			profileProgram = manager.ProgramList[programIndex];
 			step = profileProgram.StepList[stepIndex];
@@ -88,7 +88,7 @@ namespace EvtaDex.DeviceInterface
 			// value.
 			if (!stepPar.APR && !stepPar.HLD && !stepPar.END)
 			{
-				decimal value = (decimal)stepPar.Duration/(decimal)Math.Pow(10, manager.DurationDecimalPoint);
+				decimal value = stepPar.Duration/(decimal)Math.Pow(10, manager.DurationDecimalPoint);
 				// NumericUpDown throws if Value is set outside Minimum..Maximum, so the stored
 				// duration is clamped first.
 				if (value > stepSure.Maximum)
@@ -101,7 +101,7 @@ namespace EvtaDex.DeviceInterface
 			R2CheckBox.Checked = stepPar.Relay2;
 			R3CheckBox.Checked = stepPar.Relay3;
 			R4CheckBox.Checked = stepPar.Relay4;
-			stepSetDegeri.Value = (decimal)stepPar.SetValue;
+			stepSetDegeri.Value = stepPar.SetValue;
 			step = stepPar;
 		}
 

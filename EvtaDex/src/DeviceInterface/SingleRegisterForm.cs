@@ -89,7 +89,7 @@ namespace EvtaDex.DeviceInterface
                 this.combo.DropDownStyle = ComboBoxStyle.DropDownList;
                 // The list index is the stored value itself, so ParameterList order must match the
                 // device encoding. A value outside the item range throws.
-                this.combo.SelectedIndex = (int)(this.register.Value);
+                this.combo.SelectedIndex = this.register.Value;
 
                 this.panel1.Controls.Add(this.combo);
             }

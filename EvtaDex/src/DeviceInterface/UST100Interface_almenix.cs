@@ -579,7 +579,7 @@ namespace EvtaDex.DeviceInterface
                         if (registerTypeArray[i] != 1)
                             continue;
 
-                        RegisterNumericUpDown regUser = (RegisterNumericUpDown)registerControlsWithAddressKey[Convert.ToInt16(addressArray[i])];
+                        RegisterNumericUpDown regUser = (RegisterNumericUpDown)registerControlsWithAddressKey[addressArray[i]];
 
                         regUser.Value = setValuesArray[i];
                     }

@@ -27,32 +27,32 @@ namespace EvtaDex.DeviceInterface
         public const UInt32 FT_BAUD_921600 = 921600;
 
         // Word Lengths
-        public const byte FT_BITS_8 = (byte)8;
-        public const byte FT_BITS_7 = (byte)7;
-        public const byte FT_BITS_6 = (byte)6;
-        public const byte FT_BITS_5 = (byte)5;
+        public const byte FT_BITS_8 = 8;
+        public const byte FT_BITS_7 = 7;
+        public const byte FT_BITS_6 = 6;
+        public const byte FT_BITS_5 = 5;
 
         // Stop Bits
-        public const byte FT_STOP_BITS_1 = (byte)0;
-        public const byte FT_STOP_BITS_1_5 = (byte)1;
-        public const byte FT_STOP_BITS_2 = (byte)2;
+        public const byte FT_STOP_BITS_1 = 0;
+        public const byte FT_STOP_BITS_1_5 = 1;
+        public const byte FT_STOP_BITS_2 = 2;
 
         // Parity
-        public const byte FT_PARITY_NONE = (byte)0;
-        public const byte FT_PARITY_ODD = (byte)1;
-        public const byte FT_PARITY_EVEN = (byte)2;
-        public const byte FT_PARITY_MARK = (byte)3;
-        public const byte FT_PARITY_SPACE = (byte)4;
+        public const byte FT_PARITY_NONE = 0;
+        public const byte FT_PARITY_ODD = 1;
+        public const byte FT_PARITY_EVEN = 2;
+        public const byte FT_PARITY_MARK = 3;
+        public const byte FT_PARITY_SPACE = 4;
 
         // Flow Control
-        public const UInt16 FT_FLOW_NONE = (UInt16)0x0000;
-        public const UInt16 FT_FLOW_RTS_CTS = (UInt16)0x0100;
-        public const UInt16 FT_FLOW_DTR_DSR = (UInt16)0x0200;
-        public const UInt16 FT_FLOW_XON_XOFF = (UInt16)0x0400;
+        public const UInt16 FT_FLOW_NONE = 0x0000;
+        public const UInt16 FT_FLOW_RTS_CTS = 0x0100;
+        public const UInt16 FT_FLOW_DTR_DSR = 0x0200;
+        public const UInt16 FT_FLOW_XON_XOFF = 0x0400;
 
         // Purge rx and tx buffers
-        public const byte FT_PURGE_RX = (byte)1;
-        public const byte FT_PURGE_TX = (byte)2;
+        public const byte FT_PURGE_RX = 1;
+        public const byte FT_PURGE_TX = 2;
 
         // Events
         public const UInt32 FT_EVENT_RXCHAR = 1;
@@ -270,7 +270,6 @@ namespace EvtaDex.DeviceInterface
                 for (UInt32 index = 0; index < numOfDevices; index++)
                 {
                     DeviceStructure newCard = new DeviceStructure();
-                    UInt32 devCount = 0;
                     UInt32 ftHandle = 0;
 
                     // Devices are opened by index in the range 0 to count-1. A device unplugged

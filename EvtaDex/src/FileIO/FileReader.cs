@@ -58,12 +58,10 @@ namespace EvtaDex.FileIO
             ICollection<string> spFileNames,
             string path, string ext)
         {
-            string dirPath = path;
-
-            if ( !Directory.Exists(dirPath) )
+            if ( !Directory.Exists(path) )
                 return false;
 
-            foreach ( string filePath in Directory.GetFiles(dirPath) )
+            foreach ( string filePath in Directory.GetFiles(path) )
             {
                 FileInfo fi = new FileInfo(filePath);
 

@@ -144,31 +144,29 @@ namespace EvtaDex.ProfileControlProgram
 
             int bitLevel;
 
-            short number = relayStatus;
-
             // Bits 0 to 3 map to relays 1 to 4. For example, 5 sets Relay1 and Relay3.
-            bitLevel = (number / 1) % 2;
+            bitLevel = (relayStatus / 1) % 2;
 
             if(bitLevel == 1)
                 step.Relay1 = true;
             else
                 step.Relay1 = false;
 
-            bitLevel = (number / 2) % 2;
+            bitLevel = (relayStatus / 2) % 2;
 
             if(bitLevel == 1)
                 step.Relay2 = true;
             else
                 step.Relay2 = false;
 
-            bitLevel = (number / 4) % 2;
+            bitLevel = (relayStatus / 4) % 2;
 
             if(bitLevel == 1)
                 step.Relay3 = true;
             else
                 step.Relay3 = false;
 
-            bitLevel = (number / 8) % 2;
+            bitLevel = (relayStatus / 8) % 2;
 
             if(bitLevel == 1)
                 step.Relay4 = true;
@@ -185,7 +183,7 @@ namespace EvtaDex.ProfileControlProgram
         /// </summary>
         internal void SetStepFromAddress(ushort address, short duration, short setvalue, short relayStatus)
         {
-            int relAddr = (int) address - 10000;
+            int relAddr = address - 10000;
             int progNo = relAddr / (NumberofStepsPerProgram*3);
             int stepNo = (relAddr - progNo*NumberofStepsPerProgram*3) / 3;
 
@@ -199,7 +197,7 @@ namespace EvtaDex.ProfileControlProgram
 
         internal Step GetStepFromAddress(ushort address)
         {
-            int relAddr = (int)address - 10000;
+            int relAddr = address - 10000;
             int progNo = relAddr / (NumberofStepsPerProgram * 3);
             int stepNo = (relAddr - progNo * NumberofStepsPerProgram * 3) / 3;
             Step step = programList[progNo].StepList[stepNo];

@@ -4,12 +4,12 @@ namespace EvtaDex.Utilities
     {
         public static decimal CelciusToFahrenheit(decimal value)
         {
-            return (value * (decimal)1.8 + (decimal)32);
+            return (value * 1.8m + 32);
         }
 
         public static decimal FahrenheitToCelcius(decimal value)
         {
-            return ((value - (decimal)32) / (decimal)1.8);
+            return ((value - 32) / 1.8m);
         }
     }
 }

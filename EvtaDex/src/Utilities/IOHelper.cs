@@ -9,7 +9,7 @@ namespace EvtaDex.Utilities
         {
             try
             {
-                using (Stream s1 = File.Open(@fileName, FileMode.Create))
+                using (Stream s1 = File.Open(fileName, FileMode.Create))
                 {
                     System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
                     bf1.Serialize(s1, settings);
@@ -31,7 +31,7 @@ namespace EvtaDex.Utilities
             object objReadBack;
             try
             {
-                using (Stream s1 = File.Open(@fileName, FileMode.Open))
+                using (Stream s1 = File.Open(fileName, FileMode.Open))
                 {
                     System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
                     objReadBack = bf1.Deserialize(s1);

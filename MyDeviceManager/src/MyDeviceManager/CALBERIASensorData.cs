@@ -236,7 +236,7 @@ namespace MyDeviceManager
             // Guards the array index, since sensorID comes straight from the device byte and may
             // exceed the name list.
             if (sensorID > sensorIDStrings.Length - 1) myRealSensorName = "WRONG DEVICE ID";
-            else myRealSensorName = sensorIDStrings[(int)sensorID];
+            else myRealSensorName = sensorIDStrings[sensorID];
            
 
             switch (_packetType)

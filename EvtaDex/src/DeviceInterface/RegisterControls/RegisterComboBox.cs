@@ -57,7 +57,7 @@ namespace EvtaDex.DeviceInterface.RegisterControls
         {
             // The value must be -1 or below Items.Count, otherwise setting SelectedIndex throws
             // ArgumentOutOfRangeException. No coefficients are applied.
-            set { this.SelectedIndex = (int)value; }
+            set { this.SelectedIndex = value; }
         }
 
         #endregion

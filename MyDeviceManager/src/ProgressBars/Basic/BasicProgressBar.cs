@@ -418,7 +418,7 @@ namespace ProgressBars.Basic
                             // and it is not rounded. Maximum 200 with value 50 shows "25%", while
                             // Maximum 3 with value 1 shows many decimals. Maximum 0 skips the
                             // text.
-                            double autoText = Convert.ToDouble((100d / maximum) * Value);
+                            double autoText = (100d / maximum) * Value;
 
                             text = string.Format("{0}%", autoText);
                         }

@@ -255,11 +255,11 @@ namespace EvtaDex.DeviceInterface
         {
             switch (device.Code)
             {
-                case 19:
+                case (ushort)CommunicationAddress.UST100_TEK:
                     writeConfigurationRegistersFromScreen(input1Tab);
                     writeConfigurationRegistersFromScreen(output1Tab);
                     break;
-                case 20:
+                case (ushort)CommunicationAddress.UST100_CIFT_2CAP:
                     writeConfigurationRegistersFromScreen(input1Tab);
                     writeConfigurationRegistersFromScreen(input2Tab);
                     writeConfigurationRegistersFromScreen(output1Tab);

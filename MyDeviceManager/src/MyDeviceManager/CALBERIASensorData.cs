@@ -267,7 +267,7 @@ namespace MyDeviceManager
         /// </summary>
         public static byte getSensorTypeFromID(byte _sensorID)
         {
-            byte res = 0;
+            byte res = SENSOR_TYPE_UNKOWN;
              switch (_sensorID)
             {
                 case SENSOR_ID_UNKOWN       : res = SENSOR_TYPE_UNKOWN; break;
@@ -352,7 +352,7 @@ namespace MyDeviceManager
 			{
 				if (_sensorName.Equals(sensorIDStrings[i])) return (i);
 			}
-			return (0);
+			return SENSOR_ID_UNKOWN;
 		}
     }
 }

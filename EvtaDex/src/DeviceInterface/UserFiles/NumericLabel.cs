@@ -16,8 +16,8 @@ namespace EvtaDex.DeviceInterface.UserFiles
         private int decimalPoint = 0;
         private short increment = 1;
         private int numberOfTicks = 0;
-        private short minimum = -32768;
-        private short maximum = 32767;
+        private short minimum = short.MinValue;
+        private short maximum = short.MaxValue;
         private System.Windows.Forms.Timer internalTimer = new System.Windows.Forms.Timer();
 
         #endregion

@@ -13,7 +13,7 @@ namespace CommLib
     class FtdCommunication : SerialCommunicationBase, IDisposable
     {
         public SerialConnectionSettings commSettings;
-        FTDI porr = new FTDI();
+        FTDI port = new FTDI();
         #region IDisposable Members
         bool disposed = false;
         public void Dispose()
@@ -28,8 +28,8 @@ namespace CommLib
                 if (disposing)
                 {
                     commSettings = null;
-                    porr.Close();
-                    porr = null;
+                    port.Close();
+                    port = null;
                 }
                 disposed = true;
             }
@@ -43,18 +43,18 @@ namespace CommLib
         {
             try
             {
-                porr = new FTDI();
-                FTDI.FT_STATUS ftdOk = porr.OpenBySerialNumber(commSettings.DeviceSerialNumber);
+                port = new FTDI();
+                FTDI.FT_STATUS ftdOk = port.OpenBySerialNumber(commSettings.DeviceSerialNumber);
 
                 // Frame format is fixed at 8 data bits, even parity and 2 stop bits; only the baud
                 // rate comes from commSettings.
-                ftdOk |= porr.SetDataCharacteristics((byte)FTDI.FT_DATA_BITS.FT_BITS_8, (byte)FTDI.FT_STOP_BITS.FT_STOP_BITS_2, (byte)FTDI.FT_PARITY.FT_PARITY_EVEN);
-                ftdOk |= porr.SetBaudRate(commSettings.BaudRate);
+                ftdOk |= port.SetDataCharacteristics((byte)FTDI.FT_DATA_BITS.FT_BITS_8, (byte)FTDI.FT_STOP_BITS.FT_STOP_BITS_2, (byte)FTDI.FT_PARITY.FT_PARITY_EVEN);
+                ftdOk |= port.SetBaudRate(commSettings.BaudRate);
                 // Read timeout 400 ms and write timeout 150 ms, both in milliseconds.
-                ftdOk |= porr.SetTimeouts(400, 150);
+                ftdOk |= port.SetTimeouts(400, 150);
                 // Latency timer of 64 ms; a short reply can sit in the adapter up to this long
                 // before it is passed on.
-                ftdOk |= porr.SetLatency(64);
+                ftdOk |= port.SetLatency(64);
                 if (ftdOk != FTDI.FT_STATUS.FT_OK)
                     throw new SerialCommunicationException("Port Açma Hatası");
                 DateTime dt = DateTime.Now;
@@ -81,17 +81,17 @@ namespace CommLib
             {
                 try
                 {
-                    FTDI.FT_STATUS ftdOk = porr.OpenBySerialNumber(commSettings.DeviceSerialNumber);
-                    if (porr == null)
+                    FTDI.FT_STATUS ftdOk = port.OpenBySerialNumber(commSettings.DeviceSerialNumber);
+                    if (port == null)
                         return false;
                     if (ftdOk == FTDI.FT_STATUS.FT_OK)
                     {
-                        porr.Close();
+                        port.Close();
                         return true;
                     }
                     else
                     {
-                        porr.Close();
+                        port.Close();
                         return false;
                     }
                 }
@@ -121,14 +121,14 @@ namespace CommLib
         }
         public void Close()
         {
-            FTDI.FT_STATUS ftdOk = porr.Close();
+            FTDI.FT_STATUS ftdOk = port.Close();
             if (ftdOk != FTDI.FT_STATUS.FT_OK)
                 throw new Exception("Port Close Error");
         }
         public void Send(byte[] giden)
         {
             uint ftBytesWritten = 0;
-            FTDI.FT_STATUS ftdOk = porr.Write(giden, giden.Length, ref ftBytesWritten);
+            FTDI.FT_STATUS ftdOk = port.Write(giden, giden.Length, ref ftBytesWritten);
             if (ftdOk != FTDI.FT_STATUS.FT_OK)
                 throw new Exception("Port Write Error");
         }
@@ -142,12 +142,12 @@ namespace CommLib
             byte[] bytesIn = new byte[numOfBytes];
 
             // read bytes from port
-            FTDI.FT_STATUS ftdOk = porr.Read(bytesIn, (uint)bytesIn.Length, ref ftBytesRead);
+            FTDI.FT_STATUS ftdOk = port.Read(bytesIn, (uint)bytesIn.Length, ref ftBytesRead);
             if (ftdOk != FTDI.FT_STATUS.FT_OK)
                 throw new Exception(ftdOk.ToString());
             return bytesIn;
         }
 
-        public bool PortOpen { get { return porr.IsOpen; } }
+        public bool PortOpen { get { return port.IsOpen; } }
     }
 }

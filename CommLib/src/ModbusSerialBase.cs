@@ -187,7 +187,7 @@ namespace CommLib
             }
             return response.DataShort;
         }
-        #region statik<br/0>
+        #region statik
         public CommunicationStatus CommStatus { get { return commStatus; } }
         public void Dispose()
         {

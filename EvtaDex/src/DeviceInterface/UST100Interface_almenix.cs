@@ -285,12 +285,12 @@ namespace EvtaDex.DeviceInterface
             }
             else if (control.GetType() == typeof(RegisterNumericUpDown))
             {
-                RegisterNumericUpDown control1 = (RegisterNumericUpDown) control;
-                this.oncelikliYazmaPaketKuyrugu.Enqueue(new WritePacket(device.Address, (ushort) control1.ConnectedRegister.Address, control1.ReSendValue));
+                RegisterNumericUpDown registerNumeric = (RegisterNumericUpDown) control;
+                this.oncelikliYazmaPaketKuyrugu.Enqueue(new WritePacket(device.Address, (ushort) registerNumeric.ConnectedRegister.Address, registerNumeric.ReSendValue));
             }
-            foreach (Control control1 in control.Controls)
+            foreach (Control child in control.Controls)
             {
-                writeConfigurationRegistersFromScreen(control1);
+                writeConfigurationRegistersFromScreen(child);
             }
         }
 
@@ -511,7 +511,7 @@ namespace EvtaDex.DeviceInterface
                 using (BinaryReader readStream = new BinaryReader(fileStream))
                 {
                     int deviceCodeFromFile, j = 0, endingIndex = 0;
-                    Int16 x;
+                    Int16 address;
 
                     deviceCodeFromFile = readStream.ReadInt32();
 
@@ -548,8 +548,8 @@ namespace EvtaDex.DeviceInterface
 
                     for (int i = 10; i <= endingIndex; i++, j++)
                     {
-                        x = Convert.ToInt16(i);
-                        Control regUser = (Control)registerControlsWithAddressKey[x];
+                        address = Convert.ToInt16(i);
+                        Control regUser = (Control)registerControlsWithAddressKey[address];
 
                         if (regUser == null)
                             continue;

@@ -298,15 +298,15 @@ namespace EvtaDex.DeviceInterface
                         // All four buffers have to be pinned at the same time because FT_EE_ReadEx
                         // fills them in one call. The description takes up to 64 bytes, the
                         // others up to 32.
-                        fixed (byte* i = manufacturerBuffer)
+                        fixed (byte* manufacturer = manufacturerBuffer)
                         {
-                            fixed (byte* l = manufacturerIdBuffer)
+                            fixed (byte* manufacturerId = manufacturerIdBuffer)
                             {
-                                fixed (byte* k = descriptionBuffer)
+                                fixed (byte* description = descriptionBuffer)
                                 {
-                                    fixed (byte* d = serialNumberBuffer)
+                                    fixed (byte* serialNumber = serialNumberBuffer)
                                     {
-                                        ftStatus = FT_EE_ReadEx(ftHandle, ftDataPtr, i, l, k, d);
+                                        ftStatus = FT_EE_ReadEx(ftHandle, ftDataPtr, manufacturer, manufacturerId, description, serialNumber);
                                     }
                                 }
                             }
